@@ -80,6 +80,46 @@ public class GameManagerTests
     }
 
     [Fact]
+    public void NextFlagShowsOnlyAtItsStepWithLvlupAndUsesLvlupUp()
+    {
+        GameManager game = LevelScene.Load("L3");
+        game.arrow.s = 1;
+        Engine.Step(LevelScene.Frame);
+        Assert.Equal(new[] { 3 }, FlagsOn(game));
+        game.lvlup = true;
+        Engine.Step(LevelScene.Frame);
+        Assert.Equal(new[] { 3, 4 }, FlagsOn(game));
+        Assert.False(game.lvlup);
+        game.arrow.s = 2;
+        Engine.Step(LevelScene.Frame);
+        Assert.Equal(new[] { 3, 4 }, FlagsOn(game));
+        game.lvlup = true;
+        Engine.Step(LevelScene.Frame);
+        Assert.Equal(new[] { 3, 4, 5 }, FlagsOn(game));
+    }
+
+    [Theory]
+    [InlineData("L2", 1, 1)]
+    [InlineData("L4", 6, 2)]
+    [InlineData("L5", 9, 2)]
+    [InlineData("L6", 12, 2)]
+    [InlineData("L7", 15, 2)]
+    [InlineData("L8", 18, 2)]
+    [InlineData("L9", 21, 3)]
+    [InlineData("L10", 25, 4)]
+    public void EachLevelShowsAllItsFlagsInOrder(string level, int firstFlag, int steps)
+    {
+        GameManager game = LevelScene.Load(level);
+        for (int step = 1; step <= steps; step++)
+        {
+            game.arrow.s = step;
+            game.lvlup = true;
+            Engine.Step(LevelScene.Frame);
+            Assert.Equal(Enumerable.Range(firstFlag, step + 1), FlagsOn(game));
+        }
+    }
+
+    [Fact]
     public void PauseByEscapeFreezesAtOnceByButtonOneSecondLaterAndResumeUndoesIt()
     {
         GameManager game = Playing("L2");

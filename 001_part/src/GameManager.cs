@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour
                 flag[7].SetActive(true);
                 lvlup = false;
             }
-            if (arrow.s == 1 && lvlup == true)
+            if (arrow.s == 2 && lvlup == true)
             {
                 flag[8].SetActive(true);
                 lvlup = false;
@@ -231,7 +231,7 @@ public class GameManager : MonoBehaviour
                     flag[10].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[11].SetActive(true);
                     lvlup = false;
@@ -244,7 +244,7 @@ public class GameManager : MonoBehaviour
                     flag[13].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[14].SetActive(true);
                     lvlup = false;
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour
                     flag[16].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[17].SetActive(true);
                     lvlup = false;
@@ -270,7 +270,7 @@ public class GameManager : MonoBehaviour
                     flag[19].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[20].SetActive(true);
                     lvlup = false;
@@ -283,12 +283,12 @@ public class GameManager : MonoBehaviour
                     flag[22].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[23].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 3 && lvlup == true)
                 {
                     flag[24].SetActive(true);
                     lvlup = false;
@@ -301,17 +301,17 @@ public class GameManager : MonoBehaviour
                     flag[26].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 2 && lvlup == true)
                 {
                     flag[27].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 3 && lvlup == true)
                 {
                     flag[28].SetActive(true);
                     lvlup = false;
                 }
-                if (arrow.s == 1 && lvlup == true)
+                if (arrow.s == 4 && lvlup == true)
                 {
                     flag[29].SetActive(true);
                     lvlup = false;
