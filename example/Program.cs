@@ -97,9 +97,11 @@ public static class LevelScene
         var panels = new[] { ("play", game.playcanvas), ("hud", game.tscanvas), ("pause", game.pausecanvas), ("failed", game.failedcanvas), ("success", game.successcanvas) };
         return $"score{game.scoreText.text} | time{game.TimeText.text} | lives{game.lives.text} | target{game.Targettext.text}"
             + $" | timeScale {Time.timeScale} | panels: {string.Join(" ", panels.Where(p => p.Item2.activeSelf).Select(p => p.Item1))}"
-            + $" | flags: {string.Join(" ", Enumerable.Range(0, game.flag.Length).Where(i => game.flag[i].activeSelf))}"
+            + $" | flags: {string.Join(" ", FlagsOn(game))}"
             + $" | bike {game.MotorBike.transform.position} turn {game.MotorBike.transform.eulerAngles}";
     }
+
+    public static int[] FlagsOn(GameManager game) => Enumerable.Range(0, game.flag.Length).Where(i => game.flag[i].activeSelf).ToArray();
 
     static GameObject Off()
     {

@@ -8,8 +8,6 @@ using Xunit;
 
 public class GameManagerTests
 {
-    static int[] FlagsOn(GameManager game) => Enumerable.Range(0, game.flag.Length).Where(i => game.flag[i].activeSelf).ToArray();
-
     // Past the start freeze, with the play button clicked.
     static GameManager Playing(string level)
     {
@@ -43,7 +41,7 @@ public class GameManagerTests
     {
         GameManager game = LevelScene.Load(level);
         Assert.Equal(new[] { index }, Enumerable.Range(0, 10).Where(i => game.level[i].activeSelf));
-        Assert.Equal(new[] { firstFlag }, FlagsOn(game));
+        Assert.Equal(new[] { firstFlag }, LevelScene.FlagsOn(game));
         Assert.Equal(game.locations[index].transform.position, game.MotorBike.transform.position);
         Assert.Equal(turn, game.MotorBike.transform.eulerAngles.y);
         Assert.Equal((" 5", target, score), (game.lives.text, game.Targettext.text, game.score));
@@ -85,17 +83,17 @@ public class GameManagerTests
         GameManager game = LevelScene.Load("L3");
         game.arrow.s = 1;
         Engine.Step(LevelScene.Frame);
-        Assert.Equal(new[] { 3 }, FlagsOn(game));
+        Assert.Equal(new[] { 3 }, LevelScene.FlagsOn(game));
         game.lvlup = true;
         Engine.Step(LevelScene.Frame);
-        Assert.Equal(new[] { 3, 4 }, FlagsOn(game));
+        Assert.Equal(new[] { 3, 4 }, LevelScene.FlagsOn(game));
         Assert.False(game.lvlup);
         game.arrow.s = 2;
         Engine.Step(LevelScene.Frame);
-        Assert.Equal(new[] { 3, 4 }, FlagsOn(game));
+        Assert.Equal(new[] { 3, 4 }, LevelScene.FlagsOn(game));
         game.lvlup = true;
         Engine.Step(LevelScene.Frame);
-        Assert.Equal(new[] { 3, 4, 5 }, FlagsOn(game));
+        Assert.Equal(new[] { 3, 4, 5 }, LevelScene.FlagsOn(game));
     }
 
     [Theory]
@@ -115,7 +113,7 @@ public class GameManagerTests
             game.arrow.s = step;
             game.lvlup = true;
             Engine.Step(LevelScene.Frame);
-            Assert.Equal(Enumerable.Range(firstFlag, step + 1), FlagsOn(game));
+            Assert.Equal(Enumerable.Range(firstFlag, step + 1), LevelScene.FlagsOn(game));
         }
     }
 
