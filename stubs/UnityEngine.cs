@@ -49,9 +49,22 @@ namespace UnityEngine
         public void SetActive(bool value) => activeSelf = value;
     }
 
+    // A started coroutine, which StopCoroutine takes to stop it.
+    public class Coroutine
+    {
+        internal readonly IEnumerator routine;
+        internal Coroutine(IEnumerator routine) { this.routine = routine; }
+    }
+
     public class MonoBehaviour : Object
     {
-        public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            Engine.Resume(routine);
+            return new Coroutine(routine);
+        }
+
+        public void StopCoroutine(Coroutine coroutine) => Engine.waiting.RemoveAll(w => w.routine == coroutine.routine);
     }
 
     public class WaitForSeconds
@@ -86,7 +99,7 @@ namespace UnityEngine
     {
         internal static readonly List<Object> objects = new List<Object>();
         static readonly HashSet<Object> started = new HashSet<Object>();
-        static readonly List<(IEnumerator routine, double at)> waiting = new List<(IEnumerator, double)>();
+        internal static readonly List<(IEnumerator routine, double at)> waiting = new List<(IEnumerator, double)>();
         static double scaledClock;
 
         // Loads the scene with this build index: nothing of the scene before stays.

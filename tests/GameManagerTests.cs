@@ -56,6 +56,12 @@ public class GameManagerTests
         Assert.False(game.playcanvas.activeSelf);
         Assert.True(game.tscanvas.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        // Clicked before the start freeze comes, it stops that freeze.
+        game = LevelScene.Load("L3");
+        game.paly();
+        LevelScene.Wait(2.1f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -135,6 +141,13 @@ public class GameManagerTests
         Assert.True(game.pausecanvas.activeSelf);
         Assert.False(game.tscanvas.activeSelf);
         FreezesAfter(1);
+
+        // Resumed before the button's freeze comes, play stays unfrozen.
+        game.Resume();
+        game.Paused();
+        game.Resume();
+        LevelScene.Wait(1.1f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

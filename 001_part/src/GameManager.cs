@@ -25,6 +25,8 @@ public class GameManager : MonoBehaviour
     public bool lvlup;
     public bool scoreadded;
     private int mission;
+    private Coroutine startFreeze;
+    private Coroutine pauseFreeze;
     public Text Targettext;
     public GameObject playcanvas; 
 
@@ -43,8 +45,8 @@ public class GameManager : MonoBehaviour
         setlivesText();
         mission = 1;
         // Runs alongside the rest of Start; the freeze it sets comes two scaled seconds later, and
-        // only paly() lifts it.
-        StartCoroutine(strtwin()); 
+        // only paly() lifts it, or stops it if it has not come yet.
+        startFreeze = StartCoroutine(strtwin()); 
         setTargettext();
 
 		// Every level root is switched off first so that only the one chosen by the argument below
@@ -369,7 +371,7 @@ public class GameManager : MonoBehaviour
     }
     public void Paused()
     {
-        StartCoroutine(waitwin());
+        pauseFreeze = StartCoroutine(waitwin());
         pausecanvas.SetActive(true);
         tscanvas.SetActive(false);
     } 
@@ -377,6 +379,8 @@ public class GameManager : MonoBehaviour
     {
         pausecanvas.SetActive(false);
         tscanvas.SetActive(true);
+        // A freeze that Paused() has not yet set must not come after play resumes.
+        if (pauseFreeze != null) StopCoroutine(pauseFreeze);
             Time.timeScale = 1;
     } 
     /// <summary>
@@ -409,7 +413,8 @@ public class GameManager : MonoBehaviour
     public void paly()
     {
         playcanvas.SetActive(false);
-        // Lifts the freeze set by strtwin and shows the in-play HUD.
+        // Lifts the freeze set by strtwin, or stops it before it comes, and shows the in-play HUD.
+        StopCoroutine(startFreeze);
         Time.timeScale = 1;
         tscanvas.SetActive(true);
     } 
