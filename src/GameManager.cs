@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
         mission = 1;
         // Runs alongside the rest of Start; the freeze it sets comes two scaled seconds later, and
         // only paly() lifts it, or stops it if it has not come yet.
-        startFreeze = StartCoroutine(strtwin()); 
+        startFreeze = StartCoroutine(showPlayAndFreeze()); 
         setTargettext();
 
 		// Every level root is switched off first so that only the one chosen by the argument below
@@ -181,7 +181,7 @@ public class GameManager : MonoBehaviour
             {
                 // The failure panel appears at once, but time keeps running for one more scaled
                 // second before it freezes.
-                StartCoroutine(waitwin());
+                StartCoroutine(waitAndFreeze());
                 failedcanvas.SetActive(true);
                 tscanvas.SetActive(false);
             }
@@ -328,7 +328,7 @@ public class GameManager : MonoBehaviour
                 pausecanvas.SetActive(true);
                 tscanvas.SetActive(false);
                 // This freezes time at once, unlike Paused(), which waits one second through
-                // waitwin.
+                // waitAndFreeze.
                 Time.timeScale = 0;
             }
 	}
@@ -363,15 +363,15 @@ public class GameManager : MonoBehaviour
     {
         scoreText.text = " " + score;
     }
-    public void updatescore(int src)
+    public void updatescore(int points)
     {
 
         // Only the field changes; call setscoreText again to show the new total.
-        score = score + src;  
+        score = score + points;  
     }
     public void Paused()
     {
-        pauseFreeze = StartCoroutine(waitwin());
+        pauseFreeze = StartCoroutine(waitAndFreeze());
         pausecanvas.SetActive(true);
         tscanvas.SetActive(false);
     } 
@@ -393,13 +393,13 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// WaitForSeconds counts scaled time, so this delay only elapses while timeScale is above zero.
     /// </summary>
-    IEnumerator waitwin()
+    IEnumerator waitAndFreeze()
     {
         yield return new WaitForSeconds(1);
         Time.timeScale = 0; 
 
     }  
-    IEnumerator strtwin()
+    IEnumerator showPlayAndFreeze()
     {
         playcanvas.SetActive(true);
         yield return new WaitForSeconds(2);
@@ -413,7 +413,8 @@ public class GameManager : MonoBehaviour
     public void paly()
     {
         playcanvas.SetActive(false);
-        // Lifts the freeze set by strtwin, or stops it before it comes, and shows the in-play HUD.
+        // Lifts the freeze set by showPlayAndFreeze, or stops it before it comes, and shows the
+        // in-play HUD.
         StopCoroutine(startFreeze);
         Time.timeScale = 1;
         tscanvas.SetActive(true);
