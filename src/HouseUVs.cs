@@ -18,11 +18,10 @@ public class HouseUVs : MonoBehaviour
         int tempUVIndex = UVIndex;
         // The sheet is four by four, so skin picks the column and type the row, each a quarter
         // wide. Example: skin 2, type window gives u 0.5 to 0.75, v 0.5 to 0.75.
-        float UV_u1 = (float)(inSkin) / (float)4;
-        float UV_u2 = UV_u1 + (float)0.25;
-        int inTypeInt = (int)inType;
-        float UV_v1 = (float)(inTypeInt) / (float)4;
-        float UV_v2 = UV_v1 + (float)0.25;
+        float UV_u1 = inSkin / 4f;
+        float UV_u2 = UV_u1 + 0.25f;
+        float UV_v1 = (int)inType / 4f;
+        float UV_v2 = UV_v1 + 0.25f;
 
         if (rotate90)
         {
@@ -30,13 +29,13 @@ public class HouseUVs : MonoBehaviour
             if(inType == type.roof)
             {
                 UV_v2 = 1;
-                UV_v1 = (float).875;
+                UV_v1 = .875f;
             }
 
             // Border uses only the lower half of its row, v 0.75 to 0.875.
             if(inType == type.border)
             {
-                UV_v2 -= (float).125;
+                UV_v2 -= .125f;
             }
 
             // The corner order turns the tile a quarter turn against the unrotated order below;
@@ -105,13 +104,12 @@ public class HouseUVs : MonoBehaviour
     /// </summary>
     public static int setTri(int inVert, int inTri, int[] triPoints, bool invertOrder, direction inDirection = direction.back)
     {
-        int tempVert = inVert;
         int tempTri = inTri;
 
-        int TL = tempVert;
-        int TR = tempVert + 1;
-        int BR = tempVert + 2;
-        int BL = tempVert + 3;
+        int TL = inVert;
+        int TR = inVert + 1;
+        int BR = inVert + 2;
+        int BL = inVert + 3;
 
         triPoints[tempTri] = TL;
         ++tempTri;
